@@ -1,0 +1,88 @@
+using UnityEngine;
+
+public class PlayerMovement : MonoBehaviour
+{
+    public float moveSpeed;
+    public float jumpSpeed;
+    public float turnSpeed;
+    public GameObject baeText;
+    private Rigidbody rb;
+    bool canJump;
+    public bool grounded = true;
+
+    private Quaternion Spawn;
+    bool bae;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        rb = GetComponent<Rigidbody>();
+        rb.freezeRotation = true;
+
+        Spawn = transform.rotation;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        float jumpHeight = 0;
+
+        //grounded
+        if (grounded == false)
+        {
+            // Exact zero vertical speed counts as landed, which also happens at the top of a jump.
+            if (rb.velocity.y == 0)
+            {
+                grounded = true;
+            }
+        }
+
+        //jump
+        if (Input.GetKeyDown(KeyCode.Space))
+        {
+            if (grounded == true)
+            {
+                // Force applied once in a single frame, so the scale of 100 gives the impulse; a
+                // jumpSpeed of 3 adds 300.
+                jumpHeight = jumpSpeed * 100;
+                grounded = false;
+            }
+        }
+
+        // Called every frame, but with zero force unless a jump started this frame.
+        rb.AddForce(0, jumpHeight, 0);
+
+        //escape to quit
+        if (Input.GetKeyDown(KeyCode.Escape))
+        {
+            Application.Quit();
+        }
+    }
+
+    private void FixedUpdate()
+    {
+        //x and z movement
+        float xmove = Input.GetAxis("Horizontal") * Time.deltaTime * moveSpeed * -1;
+        // Both axes are negated, so positive input moves toward local minus X and minus Z.
+        float zmove = Input.GetAxis("Vertical") * Time.deltaTime * moveSpeed * -1;
+
+        transform.Translate(xmove, 0, zmove);
+
+        float xTurn = Input.GetAxis("Mouse X") * turnSpeed;
+        // Turning is not scaled by time, so turn rate follows the raw mouse delta per physics
+        // step.
+        transform.Rotate(0, xTurn, 0);
+    }
+
+    void OnTriggerEnter(Collider other)
+    {
+
+        //baeText objects
+        if (other.gameObject.CompareTag("Bae Trigger"))
+        {
+            baeText.SetActive(true);
+            // Removes only this script, so the player stops taking input but the body stays.
+            Destroy(this);
+        }
+    }
+}
