@@ -1,4 +1,4 @@
-// Stand-in for Unity's scene loading: records the scene asked for, for the host to read; nothing is loaded.
+// Stand-in for Unity's scene loading: it records the scene asked for.
 namespace UnityEngine.SceneManagement;
 
 public static class SceneManager

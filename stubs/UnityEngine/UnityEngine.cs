@@ -1,5 +1,4 @@
 // A plain stand-in for the Unity engine: only what the scripts in src/ call and what a host needs to run them.
-// It draws nothing and has no physics solver: the host moves bodies and sends trigger messages itself.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -122,7 +121,7 @@ public record struct Vector3(float x, float y, float z)
         return distance <= maxDistanceDelta ? target : new(current.n + (target.n - current.n) * (maxDistanceDelta / distance));
     }
 
-    public override string ToString() => FormattableString.Invariant($"({x:F2}, {y:F2}, {z:F2})");
+    public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
 }
 
 public struct Quaternion
@@ -159,7 +158,7 @@ public static class Application
 
 public static class Cursor { public static bool visible = true; }
 
-// What the host calls: the scene's objects, one frame of the engine's loop, and a fresh start.
+// What the host calls.
 public static class Engine
 {
     public static readonly List<GameObject> scene = new();
@@ -177,8 +176,6 @@ public static class Engine
     public static void Reset()
     {
         scene.Clear();
-        Input.axes.Clear();
-        Input.keysDown.Clear();
         Application.isPlaying = true;
         Cursor.visible = true;
         SceneManagement.SceneManager.requested = null;
