@@ -57,6 +57,10 @@ public class PlayerMovement : MonoBehaviour
         {
             Application.Quit();
         }
+
+        float xTurn = Input.GetAxis("Mouse X") * turnSpeed;
+        // Turning is not scaled by time, as the mouse delta is already per frame.
+        transform.Rotate(0, xTurn, 0);
     }
 
     private void FixedUpdate()
@@ -67,11 +71,6 @@ public class PlayerMovement : MonoBehaviour
         float zmove = Input.GetAxis("Vertical") * Time.deltaTime * moveSpeed * -1;
 
         transform.Translate(xmove, 0, zmove);
-
-        float xTurn = Input.GetAxis("Mouse X") * turnSpeed;
-        // Turning is not scaled by time, so turn rate follows the raw mouse delta per physics
-        // step.
-        transform.Rotate(0, xTurn, 0);
     }
 
     void OnTriggerEnter(Collider other)

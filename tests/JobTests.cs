@@ -21,12 +21,12 @@ public class JobTests
         b.SendMessage("OnTriggerEnter", a.GetComponent<Collider>());
     }
 
-    static void Frame(string axis = "", float value = 0, KeyCode? key = null)
+    static void Frame(string axis = "", float value = 0, KeyCode? key = null, int fixedSteps = 1)
     {
         Input.axes.Clear();
         Input.axes[axis] = value;
         if (key != null) Input.keysDown.Add(key.Value);
-        Engine.Frame();
+        Engine.Frame(fixedSteps);
     }
 
     static void Near(Vector3 expected, Vector3 actual) => Assert.True(Vector3.Distance(expected, actual) < 1e-4f);
@@ -63,7 +63,7 @@ public class JobTests
         Frame("Vertical", 1);
         Frame("Horizontal", 1);
         Near(new Vector3(-0.1f, 0, -0.1f), player.transform.position);
-        Frame("Mouse X", 1);
+        Frame("Mouse X", 1, fixedSteps: 0);
         Near(new Vector3(1, 0, 0), player.transform.rotation * forward);
         Frame("Vertical", 1);
         Near(new Vector3(-0.2f, 0, -0.1f), player.transform.position);

@@ -163,11 +163,11 @@ public static class Engine
 {
     public static readonly List<GameObject> scene = new();
 
-    public static void Frame()
+    public static void Frame(int fixedSteps = 1)
     {
         var scripts = scene.Where(o => o.activeSelf).SelectMany(o => o.live).OfType<MonoBehaviour>().ToList();
         foreach (var b in scripts.Where(b => !b.started)) { b.started = true; b.Call("Start"); }
-        foreach (var b in scripts) b.Call("FixedUpdate");
+        for (int i = 0; i < fixedSteps; i++) foreach (var b in scripts) b.Call("FixedUpdate");
         foreach (var b in scripts) b.Call("Update");
         foreach (var b in scripts.Where(b => !b.destroyed)) b.routines.RemoveAll(r => !r.MoveNext());
         Input.keysDown.Clear();
