@@ -73,6 +73,7 @@ for (int frame = 1; Application.isPlaying && Console.ReadLine() is string line; 
         if (axis.Length == 2 && axes.Contains(axis[0]) && float.TryParse(axis[1], out var value)) Input.axes[axis[0]] = value;
         else if (item == "Space") Input.keysDown.Add(KeyCode.Space);
         else if (item == "Escape") Input.keysDown.Add(KeyCode.Escape);
+        else if (item == "down") body.velocity.y = -1;
         else if (item == "land") body.velocity.y = 0;
         else if (item == "fall") player.transform.position.y = -2;
         else if (item == "open") door.StartCoroutine(door.OpenUp());

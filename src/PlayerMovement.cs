@@ -12,6 +12,7 @@ public class PlayerMovement : MonoBehaviour
 
     private Quaternion Spawn;
     bool bae;
+    bool falling;
 
     // Start is called before the first frame update
     void Start()
@@ -30,12 +31,18 @@ public class PlayerMovement : MonoBehaviour
         //grounded
         if (grounded == false)
         {
-            // Exact zero vertical speed counts as landed, which also happens at the top of a jump.
-            if (rb.velocity.y == 0)
+            // Exact zero vertical speed counts as landed only after falling, so not at the top of a jump.
+            if (rb.velocity.y == 0 && falling)
             {
                 grounded = true;
             }
         }
+        else if (rb.velocity.y < 0)
+        {
+            // Falling without a jump, as off a ledge.
+            grounded = false;
+        }
+        falling = rb.velocity.y < 0;
 
         //jump
         if (Input.GetKeyDown(KeyCode.Space))

@@ -73,15 +73,13 @@ public class JobTests
     public void JumpsOnlyFromTheGroundAndEscapeQuits()
     {
         var body = Movement(Thing("Player")).GetComponent<Rigidbody>();
-        Frame(key: KeyCode.Space);
-        Frame(key: KeyCode.Space);
-        Assert.Equal(6, body.velocity.y, 4);
-        body.velocity.y = 0.01f;
-        Frame(key: KeyCode.Space);
-        Assert.Equal(0.01f, body.velocity.y);
-        body.velocity.y = 0;
-        Frame(key: KeyCode.Space);
-        Assert.Equal(6, body.velocity.y, 4);
+        float Jump(float vy) { body.velocity.y = vy; Frame(key: KeyCode.Space); return body.velocity.y; }
+        Assert.Equal(-1, Jump(-1));
+        Assert.Equal(6, Jump(0), 4);
+        Assert.Equal(6, Jump(6), 4);
+        Assert.Equal(0, Jump(0));
+        Assert.Equal(-1, Jump(-1));
+        Assert.Equal(6, Jump(0), 4);
         Frame(key: KeyCode.Escape);
         Assert.False(Application.isPlaying);
     }
