@@ -26,7 +26,7 @@ public class PlayerMovement : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        float jumpHeight = 0;
+        float jumpForce = 0;
 
         //grounded
         if (grounded == false)
@@ -51,13 +51,13 @@ public class PlayerMovement : MonoBehaviour
             {
                 // Force applied once in a single frame, so the scale of 100 gives the impulse; a
                 // jumpSpeed of 3 adds 300.
-                jumpHeight = jumpSpeed * 100;
+                jumpForce = jumpSpeed * 100;
                 grounded = false;
             }
         }
 
         // Called every frame, but with zero force unless a jump started this frame.
-        rb.AddForce(0, jumpHeight, 0);
+        rb.AddForce(0, jumpForce, 0);
 
         //escape to quit
         if (Input.GetKeyDown(KeyCode.Escape))
