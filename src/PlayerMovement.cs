@@ -10,7 +10,7 @@ public class PlayerMovement : MonoBehaviour
     bool canJump;
     public bool grounded = true;
 
-    private Quaternion Spawn;
+    private Quaternion SpawnRotation;
     bool bae;
     bool falling;
 
@@ -20,7 +20,7 @@ public class PlayerMovement : MonoBehaviour
         rb = GetComponent<Rigidbody>();
         rb.freezeRotation = true;
 
-        Spawn = transform.rotation;
+        SpawnRotation = transform.rotation;
     }
 
     // Update is called once per frame
